@@ -1,0 +1,10 @@
+using System;
+
+namespace QuaraNo.Common.Toolkix;
+
+public class InvalidPostalCodeException : Exception
+{
+    public InvalidPostalCodeException() : base()
+    {
+    }
+}
