@@ -122,7 +122,7 @@ namespace QuaraNo.Common.Toolkix
         {
             foreach (RiskyKix m_kix in this.GetRiskyKix())
             {
-                if (m_kix.Postcode == Postcode)
+                if (string.Equals(m_kix.Postcode, Postcode, StringComparison.OrdinalIgnoreCase))
                     return m_kix;
             }
             return null;
@@ -299,7 +299,7 @@ namespace QuaraNo.Common.Toolkix
                     praisedLord = true;
                 }
 
-                if (startpos_huisnr == 0)
+                if (startpos_huisnr == -1)
                     startpos_huisnr = tmp_startpos_huisnr;
 
                 if (startpos_huisnr == 0)
