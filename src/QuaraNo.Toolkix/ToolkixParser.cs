@@ -261,16 +261,16 @@ namespace QuaraNo.Common.Toolkix
                         foundMatches[j] = false;
                 }
 
-                bool praisedLord = false;
+                bool foundNonDigit = false;
                 int startpos_huisnr = -1;
                 int tmp_startpos_huisnr = 0;
                 for (int i = 0; i < strhnrtoev.Length; i++)
                 {
                     if (char.IsDigit(strhnrtoev[i]))
                     {
-                        if (!praisedLord)
+                        if (!foundNonDigit)
                             continue;
-                        bool flag = true;
+                        bool isHuisnr = true;
                         int j = i;
                         while (j < strhnrtoev.Length && char.IsDigit(strhnrtoev[j]))
                         {
@@ -287,16 +287,16 @@ namespace QuaraNo.Common.Toolkix
                             {
                                 tmp_startpos_huisnr = i--;
                                 i = j;
-                                flag = false;
+                                isHuisnr = false;
                                 foundMatches[idx] = true;
                             }
                         }
-                        if (!flag)
+                        if (!isHuisnr)
                             continue;
                         startpos_huisnr = i;
                         break;
                     }
-                    praisedLord = true;
+                    foundNonDigit = true;
                 }
 
                 if (startpos_huisnr == -1)
@@ -335,23 +335,23 @@ namespace QuaraNo.Common.Toolkix
                 default:
                     {
                         var toevoeging_pos = -1;
-                        bool gotchad = false, meneer = false;
+                        bool foundNonDigit = false, foundSeparator = false;
 
                         toevoeging_pos = HuisnrToevoeging.IndexOf(" ", StringComparison.OrdinalIgnoreCase);
                         if (toevoeging_pos > 0 && toevoeging_pos < HuisnrToevoeging.Length - 1)
                         {
-                            meneer = true;
+                            foundSeparator = true;
                         }
                         else
                         {
                             toevoeging_pos = HuisnrToevoeging.IndexOf("-", StringComparison.OrdinalIgnoreCase);
                             if (toevoeging_pos > 0 && toevoeging_pos < HuisnrToevoeging.Length - 1)
-                                meneer = true;
+                                foundSeparator = true;
                             else
                             {
                                 toevoeging_pos = HuisnrToevoeging.IndexOf("/", StringComparison.OrdinalIgnoreCase);
                                 if (toevoeging_pos > 0 && toevoeging_pos < HuisnrToevoeging.Length - 1)
-                                    meneer = true;
+                                    foundSeparator = true;
                                 else
                                 {
                                     if (!int.TryParse(HuisnrToevoeging, out toevoeging_pos))
@@ -361,7 +361,7 @@ namespace QuaraNo.Common.Toolkix
                                         {
                                             if (!char.IsDigit(HuisnrToevoeging[toevoeging_pos]))
                                             {
-                                                gotchad = true;
+                                                foundNonDigit = true;
                                                 break;
                                             }
                                         }
@@ -370,10 +370,10 @@ namespace QuaraNo.Common.Toolkix
                             }
                         }
 
-                        if (gotchad | meneer)
+                        if (foundNonDigit | foundSeparator)
                         {
                             strHuisnr = HuisnrToevoeging.Substring(0, toevoeging_pos).Trim();
-                            strtoevoeging = HuisnrToevoeging.Substring(toevoeging_pos + (meneer ? 1 : 0)).Trim();
+                            strtoevoeging = HuisnrToevoeging.Substring(toevoeging_pos + (foundSeparator ? 1 : 0)).Trim();
                         }
                         else
                         {
