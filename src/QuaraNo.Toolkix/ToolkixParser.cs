@@ -134,10 +134,9 @@ namespace QuaraNo.Common.Toolkix
                 return string.Empty;
 
             string s = "";
-            var pc = Postcode;
-            for (var i = 0; i < pc.Length; i++)
+            for (var i = 0; i < Postcode.Length; i++)
             {
-                var LCharPC = pc[i];
+                var LCharPC = Postcode[i];
                 if (!char.IsWhiteSpace(LCharPC))
                     s += LCharPC;
             }
@@ -173,7 +172,7 @@ namespace QuaraNo.Common.Toolkix
             string t = string.Empty;
             for (var i = 0; i < toevoeging.Length; i++)
             {
-                if (char.IsLetterOrDigit((toevoeging[i])))
+                if (char.IsLetterOrDigit(toevoeging[i]))
                     t += toevoeging[i];
                 if (t.Length >= 6)
                     break;
@@ -239,8 +238,7 @@ namespace QuaraNo.Common.Toolkix
             else
             {
                 int LPos = strt.IndexOf(" TO", StringComparison.OrdinalIgnoreCase);
-                int num = -1;
-                if (LPos >= 0 && LPos < strt.Length - 3 && !int.TryParse(strt.Substring(LPos + 3), out num))
+                if (LPos >= 0 && LPos < strt.Length - 3 && !int.TryParse(strt.Substring(LPos + 3), out _))
                     foundTO = true;
             }
 
@@ -280,12 +278,10 @@ namespace QuaraNo.Common.Toolkix
                         if (rk != null)
                         {
                             int val = Convert.ToInt32(strhnrtoev.Substring(i, j - i));
-                            int idx = -1;
-                            int match = rk.Match(val);
-                            idx = match;
-                            if (match >= 0 && foundMatches[idx] == false)
+                            int idx = rk.Match(val);
+                            if (idx >= 0 && foundMatches[idx] == false)
                             {
-                                tmp_startpos_huisnr = i--;
+                                tmp_startpos_huisnr = i;
                                 i = j;
                                 isHuisnr = false;
                                 foundMatches[idx] = true;
@@ -334,10 +330,9 @@ namespace QuaraNo.Common.Toolkix
 
                 default:
                     {
-                        var toevoeging_pos = -1;
                         bool foundNonDigit = false, foundSeparator = false;
 
-                        toevoeging_pos = HuisnrToevoeging.IndexOf(" ", StringComparison.OrdinalIgnoreCase);
+                        var toevoeging_pos = HuisnrToevoeging.IndexOf(" ", StringComparison.OrdinalIgnoreCase);
                         if (toevoeging_pos > 0 && toevoeging_pos < HuisnrToevoeging.Length - 1)
                         {
                             foundSeparator = true;
@@ -370,7 +365,7 @@ namespace QuaraNo.Common.Toolkix
                             }
                         }
 
-                        if (foundNonDigit | foundSeparator)
+                        if (foundNonDigit || foundSeparator)
                         {
                             strHuisnr = HuisnrToevoeging.Substring(0, toevoeging_pos).Trim();
                             strtoevoeging = HuisnrToevoeging.Substring(toevoeging_pos + (foundSeparator ? 1 : 0)).Trim();
