@@ -1,7 +1,4 @@
-using System;
-using System.Diagnostics.CodeAnalysis;
 using System.Text;
-using QuaraNo.Common.Toolkix;
 
 namespace QuaraNo.Common.Toolkix
 {

@@ -12,7 +12,7 @@ namespace QuaraNo.Common.Toolkix
             if (_RiskyKixList == null)
             {
                 List<RiskyKix> oList = new List<RiskyKix>();
-                using (var stream = System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(ToolkixBase)).Assembly.GetManifestResourceStream(resourceName))
+                using (var stream = typeof(ToolkixBase).Assembly.GetManifestResourceStream(resourceName))
                 {
                     using (var rdr = new System.IO.StreamReader(stream))
                     {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics.CodeAnalysis;
-using QuaraNo.Common.Toolkix;
 
 namespace QuaraNo.Common.Toolkix
 {
